@@ -84,6 +84,7 @@ public class CanvasManager : MonoBehaviour {
 
     public void UpdateSelectHUDLocation(UsableCustom a_usable)
     {
+        m_selectorHUD.anchoredPosition = GetViewportPointFromWorld(a_usable.transform.position);
     }
 
     // Update is called once per frame
