@@ -177,7 +177,7 @@ public static class Levels
         ConversationIntervenant intervenant = npc.GetComponent<ConversationIntervenant>();
         intervenant.m_actorName = name;
         intervenant.m_subtitleLocation = subtitle;
-        Label("Bark", npc.transform, "", Color.white, typeof(CanvasGroup), typeof(LantemexFader), typeof(LantemexBarkUI)).transform.localPosition = new Vector3(0, 150, 0);
+        Label("Bark", npc.transform, "", Color.white, typeof(CanvasGroup), typeof(LantemexFader), typeof(LantemexBarkUI), typeof(AlwaysFaceCamera)).transform.localPosition = new Vector3(0, 150, 0);
 
         tk2dDataDefinition definition = (tk2dDataDefinition)Activator.CreateInstance(Definitions[index]);
         definition.Define();
@@ -228,6 +228,11 @@ public static class Levels
         Interface();
         Player(typeof(ConversationCustomizerFire), Vector3.zero);
         Obj("Intro", null, Vector3.zero, typeof(ConversationTrigger)).GetComponent<ConversationTrigger>().conversation = "Intro";
+        GameObject ashes = Obj("Ashes", null, Vector3.zero);
+        ashes.MakePrefab();
+        GameObject crate = Obj("Crate", Obj("Burning room", null, new Vector3(0, 0, 200)).transform, new Vector3(40, 0, 0), typeof(DieOnTakeDamage));
+        Box(crate, new Vector3(0, 20, 0), new Vector3(40, 40, 40));
+        crate.GetComponent<DieOnTakeDamage>().deadPrefab = ashes;
     }
 
     public static void Office()
@@ -270,6 +275,7 @@ public static class Levels
                 else Usable<UsableCustom>(tasks[d][t], task, new Vector3(t == 0 ? 100 : -100, 40, -50), new Vector3(30, 30, 30), "Use").m_acceptedItems.Add("Screwdriver");
             }
         }
+        Usable<UsableCustom>("Invoices", quests.transform.FindChild("Day1/Task1"), new Vector3(160, 40, -50), new Vector3(30, 30, 30), "Use");
         Transform day5 = quests.transform.FindChild("Day5");
         GameObject finalTriggers = Obj("FinalTriggers", day5, new Vector3(-600, 0, 0), typeof(Day5FinalTriggerHandler));
         Box(Obj("Trigger 1", finalTriggers.transform, Vector3.zero, typeof(Day5FinalTrigger)), new Vector3(0, 50, 0), new Vector3(200, 100, 20), true);
@@ -278,13 +284,16 @@ public static class Levels
         Box(trigger3, new Vector3(0, 50, 0), new Vector3(20, 100, 200), true);
         Box(Obj("Trigger 4", finalTriggers.transform, new Vector3(600, 0, -380), typeof(Day5FinalTrigger4)), new Vector3(0, 50, 0), new Vector3(100, 100, 40), true);
         SWS.splineMove move = player.GetComponent<SWS.splineMove>();
+        move.speed = 150;
         move.pathContainer = Path("Rhea_Final", new Vector3(-300, 0, 250), new Vector3(0, 0, 250));
         move.pathEnd.AddListener(() => trigger3.GetComponent<Day5FinalTrigger3>().LaunchFinalFightConversation());
         Obj("StarePoint", null, new Vector3(-600, 80, 300));
         Obj("Blood Splatter", null, new Vector3(-600, 1, 600));
 
         Obj("ElevatorDoors", null, new Vector3(0, 0, -300), typeof(ElevatorDoors), typeof(Animator));
-        Usable<UsableCustom>("ElevatorButton", null, new Vector3(60, 60, -290), new Vector3(10, 10, 10), "Press").GetComponent<BoxCollider>().enabled = false;
+        UsableCustom button = Usable<UsableCustom>("ElevatorButton", null, new Vector3(60, 60, -290), new Vector3(10, 10, 10), "Press");
+        button.overrideName = "Elevator button";
+        button.GetComponent<BoxCollider>().enabled = false;
         GameObject secret = Obj("Secret Doors", null, new Vector3(0, 0, 600), typeof(SecretDoors));
         foreach (string wall in new[] { "Wall 48", "Wall 49" })
             Usable<UsableCustom>(wall, secret.transform, new Vector3(wall == "Wall 48" ? -30 : 30, 60, 0), new Vector3(60, 120, 10), "Examine").overrideName = "Wall";
@@ -308,7 +317,14 @@ public static class Levels
     public static void FireFinal()
     {
         Interface();
-        Player(typeof(ConversationCustomizerFire), Vector3.zero);
-        Label("The End", GameObject.Find("Canvas").transform, "The End", Color.white);
+        GameObject player = Player(typeof(ConversationCustomizerFire), Vector3.zero);
+        // This level selects through the Dialogue System's own Selector.
+        player.GetComponent<CustomSelector>().enabled = false;
+        player.AddComponent<Selector>().useButton = "Submit";
+        player.AddComponent<SelectorCustomizer>();
+        Usable<UsableCustom>("Photograph", null, new Vector3(0, 80, 150), new Vector3(30, 30, 5), "Look");
+        GameObject title = Obj("Title", null, new Vector3(0, 200, 300), typeof(Animation), typeof(AnimatedTextScript));
+        Obj("Text", title.transform, Vector3.zero, typeof(tk2dTextMesh));
+        Obj("Shadow", title.transform, new Vector3(2, -2, 1), typeof(tk2dTextMesh));
     }
 }

@@ -144,6 +144,8 @@ public static class Program
         foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
             if (text.enabled && text.color.a > 0.01f && !string.IsNullOrEmpty(text.text) && Visible(text))
                 s.AppendLine(PathOf(text.transform) + ": " + text.text.Replace("\n", " | "));
+        foreach (tk2dTextMesh m in UnityEngine.Object.FindObjectsOfType<tk2dTextMesh>().Where(m => !string.IsNullOrEmpty(m.committedText)))
+            s.AppendLine(PathOf(m.transform) + ": " + m.committedText);
         foreach (AudioSource a in UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(a => a.isPlaying))
             s.AppendLine(string.Format(CultureInfo.InvariantCulture, "sound {0} ({1:F2})", a.clip.name, a.volume));
         foreach (tk2dSpriteAnimator a in UnityEngine.Object.FindObjectsOfType<tk2dSpriteAnimator>().Where(a => a.CurrentClip != null))

@@ -19,6 +19,7 @@ public class NPCController : MonoBehaviour
 
 	private string m_bodyState = "Idle";
 	private string m_headState = "Idle";
+	private Quaternion m_trackedRotation;
 	private Facing m_facing;
 	private bool m_inConversation;
 	private tk2dSpriteAnimator m_body;
@@ -28,7 +29,7 @@ public class NPCController : MonoBehaviour
 	{
 		m_body = transform.FindChild("Sprite").GetComponent<tk2dSpriteAnimator>();
 		m_head = transform.FindChild("Sprite/Head/Sprite").GetComponent<tk2dSpriteAnimator>();
-		rotationBeforeConversation = transform.rotation;
+		rotationBeforeConversation = m_trackedRotation = transform.rotation;
 	}
 
 	private void Start()
@@ -41,7 +42,7 @@ public class NPCController : MonoBehaviour
 	{
 		if(!m_inConversation)
 		{
-			rotationBeforeConversation = transform.rotation;
+			rotationBeforeConversation = m_trackedRotation = transform.rotation;
 		}
 		Facing facing = GetFacing();
 		if(facing != m_facing)
@@ -126,6 +127,11 @@ public class NPCController : MonoBehaviour
 
 	private void OnConversationStart(Transform a_actor)
 	{
+		// Unless it was set for this conversation, the rotation to restore is the one it starts with.
+		if(rotationBeforeConversation == m_trackedRotation)
+		{
+			rotationBeforeConversation = transform.rotation;
+		}
 		m_inConversation = true;
 		m_bodyState = m_defaultTalkingBodyState;
 		playClips();

@@ -18,6 +18,6 @@ public class Stain : UsableCustom
 		{
 			DayManager.instance.ProcessQuest(this);
 		}
-		Destroy(gameObject);
+		gameObject.SetActive(false);
 	}
 }

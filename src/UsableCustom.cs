@@ -40,7 +40,7 @@ public class UsableCustom : Usable
 		if(IsTask())
 		{
 			DayManager.instance.ProcessQuest(this);
-			Destroy(gameObject);
+			gameObject.SetActive(false);
 		}
 	}
 

@@ -150,7 +150,7 @@ namespace UnityEngine
             c.m_gameObject = this;
             m_components.Add(c);
             Engine.s_components.Add(c);
-            Engine.WakeAll(new[] { c });
+            if (!(c is Transform)) Engine.WakeAll(new[] { c });
             return c;
         }
 
