@@ -173,6 +173,8 @@ namespace PixelCrushers.DialogueSystem
                 a.lineEnd += Mathf.Max(2f, s.formattedText.text.Length / 30f);
             }
             Sequencer.Play(entry.Sequence, s.speakerInfo.transform, s.listenerInfo.transform);
+            // An entry without text, such as START, goes straight on.
+            if (s.formattedText.text.Length == 0 && s_active == a && a.entry == entry) Advance(a);
         }
 
         private static void Advance(ActiveConversation a)
