@@ -62,21 +62,21 @@ public static class Levels
 
     private static void Hidden(GameObject g) { g.GetComponent<CanvasGroup>().alpha = 0; }
 
-    private static SoundManager SoundManager(string name, params string[] sounds)
+    private static SoundManager SoundManager(string name, bool ambience, params string[] sounds)
     {
         GameObject g = Obj(name, null, Vector3.zero, typeof(SoundManager));
         foreach (string s in sounds)
         {
             AudioSource source = Obj(s, g.transform, Vector3.zero, typeof(AudioSource)).GetComponent<AudioSource>();
             source.clip = new AudioClip(s);
-            source.playOnAwake = s == "Office" || s == "Typing" || s == "Wind";
+            source.playOnAwake = ambience && (s == "Office" || s == "Typing" || s == "Wind");
             source.loop = source.playOnAwake || s.StartsWith("Final");
         }
         return g.GetComponent<SoundManager>();
     }
 
     /// <summary>Canvas, dialogue UI, Dialogue Manager, sounds, inventory and cleaning: every level's.</summary>
-    private static DialogueDatabase Interface()
+    private static DialogueDatabase Interface(bool office = false)
     {
         GameObject canvas = Ui("Canvas", null, typeof(Canvas), typeof(CanvasManager));
         ((RectTransform)canvas.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
@@ -120,7 +120,7 @@ public static class Levels
         manager.initialDatabase = ChatMapperTools.Load(DatabasePath).ToDialogueDatabase();
         manager.displaySettings.dialogueUI = ui;
 
-        SoundManager("SoundManager", Sounds);
+        SoundManager("SoundManager", office, Sounds);
         Obj("CleaningManager", null, Vector3.zero, typeof(CleaningManager));
         GameObject inventory = Obj("Inventory", null, Vector3.zero, typeof(InventoryManager));
         Obj("Screwdriver", inventory.transform, Vector3.zero, typeof(InventoryItem)).GetComponent<InventoryItem>().m_name = "Screwdriver";
@@ -237,9 +237,9 @@ public static class Levels
 
     public static void Office()
     {
-        DialogueDatabase database = Interface();
+        DialogueDatabase database = Interface(true);
         GameObject player = Player(typeof(ConversationCustomizer), new Vector3(0, 0, -150));
-        SoundManager("Gunshots", "Gunshot");
+        SoundManager("Gunshots", false, "Gunshot");
         Obj("ClockManager", null, Vector3.zero, typeof(ClockManager));
 
         GameObject[] npcs =
@@ -310,7 +310,7 @@ public static class Levels
     {
         Interface();
         Player(typeof(ConversationCustomizer), Vector3.zero);
-        SoundManager("Ambiance", "Wind");
+        SoundManager("Ambiance", true, "Wind");
         Box(Obj("CaveTrigger", null, new Vector3(0, 0, 300), typeof(CaveTrigger)), new Vector3(0, 50, 0), new Vector3(200, 100, 20), true);
     }
 
@@ -320,7 +320,9 @@ public static class Levels
         GameObject player = Player(typeof(ConversationCustomizerFire), Vector3.zero);
         // This level selects through the Dialogue System's own Selector.
         player.GetComponent<CustomSelector>().enabled = false;
-        player.AddComponent<Selector>().useButton = "Submit";
+        Selector selector = player.AddComponent<Selector>();
+        selector.useButton = "Submit";
+        selector.maxSelectionDistance = 300;
         player.AddComponent<SelectorCustomizer>();
         Usable<UsableCustom>("Photograph", null, new Vector3(0, 80, 150), new Vector3(30, 30, 5), "Look");
         GameObject title = Obj("Title", null, new Vector3(0, 200, 300), typeof(Animation), typeof(AnimatedTextScript));

@@ -22,6 +22,13 @@ static class Play
 
     public static void Do(params string[] commands) { foreach (string c in commands) Program.Execute(c); }
     public static void Wait(float seconds) { Engine.Run(seconds); }
+
+    /// <summary>Plays until the condition holds, for ten seconds at most.</summary>
+    public static void Until(System.Func<bool> condition)
+    {
+        for (int i = 0; i < 600 && !condition(); i++) Engine.Step();
+        Assert.True(condition());
+    }
     public static void Use(string name) { Do("goto \"" + name + "\"", "look \"" + name + "\"", "button Submit"); }
     public static GameObject Find(string name) { return GameObject.Find(name); }
     public static T Get<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
