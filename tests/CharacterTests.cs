@@ -90,6 +90,10 @@ public class CharacterTests
         Assert.Equal(-70, Find("Secret Doors/Wall 48").transform.localPosition.x);
         Use("Door Ballantine/Door");
         Assert.Equal("It's locked.", Line("PC Subtitle"));
+        Use("Door Jerome/Door");
+        Assert.True(Get<DoorController>("Door Jerome").IsOpen);
+        Do("button Submit");
+        Assert.False(Get<DoorController>("Door Jerome").IsOpen);
     }
 
     [Fact]
@@ -120,7 +124,14 @@ public class CharacterTests
         Assert.Equal("Door_Final", Find("Door Jerome").GetComponentInChildren<Door>().customConversationName);
         Assert.NotNull(Find("Rovensky"));
         Assert.Null(Find("Trigger 1"));
-        Do("send Canvas ExitCinematicMode 0", "goto \"Trigger 2\"", "wait 0.1");
+        Assert.Equal(9, ClockManager.instance.m_currentTime);
+        Do("send Canvas ExitCinematicMode 0");
+        Use("Door Jerome/Door");
+        Assert.Contains(Line("PC Subtitle"), new[] { "Locked. Nobody answers.", "I can hear something behind it.", "It won't move." });
+        Wait(120);
+        Assert.Equal(9, ClockManager.instance.m_currentTime);
+        Find("Player").transform.position = Vector3.zero;
+        Do("goto \"Trigger 2\"", "wait 0.1");
         Assert.Equal("Rhea_Final", DialogueManager.LastConversationStarted);
         Assert.Equal(6, PlayerPrefs.GetInt("Day"));
         Do("key Mouse1");
