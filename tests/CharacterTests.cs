@@ -150,6 +150,8 @@ public class CharacterTests
         Assert.Equal("Stay where you are.", Line("NPC Subtitle"));
         Until(() => Clip("Mr. Ballantine/Sprite") == "Body_Stand_Right_Ending");
         Until(() => Get<AudioSource>("SoundManager/Gunshotsimple").isPlaying);
+        Engine.Step();
+        Assert.NotEqual(new Vector3(0, 80, 0), Camera.main.transform.localPosition);
         Assert.Equal(Color.white, Get<UnityEngine.UI.Image>("Canvas/Fade").color);
         Assert.False(Get<AudioSource>("SoundManager/Final2").isPlaying);
         Until(() => DialogueManager.LastConversationStarted == "Rhea_Final_Ballantine_2");
@@ -160,6 +162,7 @@ public class CharacterTests
         Until(() => Get<AudioSource>("SoundManager/ElevatorDing").isPlaying);
         Wait(0.6f);
         Assert.False(CanvasManager.instance.IsCinematicModeOn);
+        Assert.True(Object.FindObjectOfType<CustomSelector>().m_active);
         Assert.Equal(-30, Find("Secret Doors/Wall 48").transform.localPosition.x);
         Assert.Equal("Secret Doors Final", Get<UsableCustom>("Secret Doors/Wall 49").customConversationName);
         Assert.True(RenderSettings.ambientLight.r < 0.01f);
