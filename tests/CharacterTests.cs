@@ -204,7 +204,8 @@ public class CharacterTests
     [Fact]
     public void FireIntroLocksLookingAndLoadsTheOffice()
     {
-        Start("Fire");
+        Start("Fire", 3);
+        PlayerPrefs.SetInt("Eva_Progress", 4);
         Assert.Equal("Intro", DialogueManager.LastConversationStarted);
         Assert.True(Player.m_PreventPlayerFromMoving);
         Assert.Equal(40, Player.GetMouseLook().MaximumX);
@@ -216,6 +217,8 @@ public class CharacterTests
         Assert.False(Shown("Canvas/Cursor"));
         Wait(2.1f);
         Assert.Equal("Office", Application.loadedLevelName);
+        Assert.Equal("March, 17th - Day 3", Text("Canvas/Date"));
+        Assert.Equal(4, DialogueLua.GetActorField("Eva", "Progress").AsInt);
     }
 
     [Fact]

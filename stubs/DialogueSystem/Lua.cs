@@ -36,13 +36,22 @@ namespace PixelCrushers.DialogueSystem
             finally { System.Console.SetOut(output); }
         }
 
+        /// <summary>A new environment with the database's actors and items (none for null).</summary>
         internal static void Initialize(DialogueDatabase db)
         {
             s_env = new Script(CoreModules.Preset_SoftSandbox);
             foreach (string t in new[] { "Actor", "Item", "Variable" }) s_env.Globals[t] = new Table(s_env);
+            AddDatabase(db);
+        }
+
+        /// <summary>Adds the actors and items the environment doesn't hold yet; the others keep their values.</summary>
+        internal static void AddDatabase(DialogueDatabase db)
+        {
             if (db == null) return;
-            foreach (Actor a in db.actors) s_env.Globals.Get("Actor").Table[a.Name] = AssetTable(a);
-            foreach (Item i in db.items) s_env.Globals.Get("Item").Table[i.Name] = AssetTable(i);
+            foreach (Actor a in db.actors)
+                if (Environment.Globals.Get("Actor").Table.Get(a.Name).IsNil()) s_env.Globals.Get("Actor").Table[a.Name] = AssetTable(a);
+            foreach (Item i in db.items)
+                if (Environment.Globals.Get("Item").Table.Get(i.Name).IsNil()) s_env.Globals.Get("Item").Table[i.Name] = AssetTable(i);
         }
 
         private static Table AssetTable(Asset asset)

@@ -88,7 +88,8 @@ namespace PixelCrushers.DialogueSystem
             s_active = null;
             s_barks.Clear();
             MasterDatabase = controller.initialDatabase ?? new DialogueDatabase();
-            Lua.Initialize(MasterDatabase);
+            // The Lua environment outlives a level, as the Dialogue Manager does in Unity.
+            Lua.AddDatabase(MasterDatabase);
         }
 
         public static void StartConversation(string title) { StartConversation(title, null, null, -1); }

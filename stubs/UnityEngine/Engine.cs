@@ -18,7 +18,7 @@ namespace UnityEngine
         private static List<Tuple<float, Object, Action>> s_schedules = new List<Tuple<float, Object, Action>>();
         private static Dictionary<string, Action> s_levels = new Dictionary<string, Action>();
         private static Dictionary<string, MethodInfo> s_methods = new Dictionary<string, MethodInfo>();
-        private static bool s_endOfFrame;
+        private static bool s_endOfFrame, s_sceneToWake;
 
         /// <summary>Set by Application.Quit; the host's loop ends on it.</summary>
         public static bool QuitRequested;
@@ -47,6 +47,7 @@ namespace UnityEngine
                 if (!g.m_destroyed && g.transform.parent == null) Object.Destroy(g);
             s_coroutines.Clear();
             s_schedules.Clear();
+            s_sceneToWake = false;
         }
 
         internal static void LoadLevel(string name)
@@ -55,11 +56,12 @@ namespace UnityEngine
             if (!s_levels.TryGetValue(name, out builder)) { Debug.LogError("Level '" + name + "' is not known"); return; }
             ClearScene();
             Application.loadedLevelName = name;
-            // As a scene is loaded in Unity: every object and field first, then Awake and OnEnable.
+            // As a scene is loaded in Unity: every object and field now, Awake and OnEnable when the
+            // frame ends (here, as the next one begins).
             s_suspend++;
             try { builder(); }
             finally { s_suspend--; }
-            WakeAll(s_components);
+            s_sceneToWake = true;
         }
 
         public static void PressKey(KeyCode key) { Input.s_nextKeys.Add(key); }
@@ -74,6 +76,7 @@ namespace UnityEngine
 
         public static void Step()
         {
+            if (s_sceneToWake) { s_sceneToWake = false; WakeAll(s_components); }
             Time.Advance();
             Input.BeginFrame();
             foreach (Component c in s_components.ToArray())

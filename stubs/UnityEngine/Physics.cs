@@ -64,7 +64,7 @@ namespace UnityEngine
             Collider[] live = Live().ToArray();
             var now = new HashSet<Tuple<Collider, Collider>>();
             // A trigger whose scripts have not started yet (a level loaded this frame) waits a frame.
-            foreach (Collider t in live.Where(c => c.isTrigger && !c.gameObject.m_components.Any(m => m is MonoBehaviour && m.IsLive && !m.m_started)))
+            foreach (Collider t in live.Where(c => c.isTrigger && !c.gameObject.m_components.Any(m => m is MonoBehaviour && ((MonoBehaviour)m).enabled && !m.m_started)))
                 foreach (Collider o in live)
                     if (!o.isTrigger && o.gameObject != t.gameObject && Overlap(t, o)) now.Add(Tuple.Create(t, o));
             foreach (var p in now.ToArray())
