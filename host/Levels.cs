@@ -70,7 +70,7 @@ public static class Levels
             AudioSource source = Obj(s, g.transform, Vector3.zero, typeof(AudioSource)).GetComponent<AudioSource>();
             source.clip = new AudioClip(s);
             source.playOnAwake = ambience && (s == "Office" || s == "Typing" || s == "Wind");
-            source.loop = source.playOnAwake || s.StartsWith("Final");
+            source.loop = source.playOnAwake || s == "Final1" || s == "Final2";
         }
         return g.GetComponent<SoundManager>();
     }
