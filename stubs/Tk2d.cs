@@ -143,7 +143,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 
     public tk2dSpriteAnimationClip CurrentClip { get; private set; }
     public int CurrentFrame { get; private set; }
-    public bool Playing { get { return CurrentClip != null; } }
     private float m_elapsed;
 
     public void Play(string name)

@@ -15,7 +15,7 @@ public class DialogueTests
         ChatMapperProject project = ChatMapperTools.Load(Levels.DatabasePath);
         DialogueDatabase db = project.ToDialogueDatabase();
         Assert.Equal(8, db.actors.Count);
-        Assert.Equal(CharacterType.PC, db.GetCharacterType(db.GetActor("Player").id));
+        Assert.Equal(CharacterType.PC, db.GetCharacterType(db.actors.Single(a => a.Name == "Player").id));
         Assert.Equal(2, db.GetItem("Quest - Day 1").LookupInt("Entry Count"));
         Assert.Equal(project.Title, ChatMapperTools.Load(new TextAsset(File.ReadAllText(Levels.DatabasePath))).Title);
 

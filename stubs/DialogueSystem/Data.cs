@@ -95,7 +95,6 @@ namespace PixelCrushers.DialogueSystem
         };
 
         public Actor GetActor(int id) { return actors.FirstOrDefault(a => a.id == id); }
-        public Actor GetActor(string name) { return actors.FirstOrDefault(a => a.Name == name); }
         public Item GetItem(string name) { return items.FirstOrDefault(i => i.Name == name); }
         public Conversation GetConversation(string title) { return conversations.FirstOrDefault(c => c.Title == title); }
         public Conversation GetConversation(int id) { return conversations.FirstOrDefault(c => c.id == id); }

@@ -18,7 +18,6 @@ namespace PixelCrushers.DialogueSystem
             public Result(DynValue value) { m_value = value ?? DynValue.Nil; }
             public bool AsBool { get { return m_value.Type == DataType.Number ? m_value.Number != 0 : m_value.CastToBool() && !(m_value.Type == DataType.String && m_value.String.ToLowerInvariant() == "false"); } }
             public int AsInt { get { double? n = m_value.CastToNumber(); return n.HasValue ? (int)n.Value : 0; } }
-            public string AsString { get { return m_value.IsNil() ? "" : m_value.ToPrintString(); } }
         }
 
         internal static Script Environment

@@ -168,8 +168,6 @@ namespace UnityEngine
             s_schedules.Add(Tuple.Create(Time.time + delay, owner, action));
         }
 
-        internal static void CancelSchedules(Object owner) { s_schedules.RemoveAll(s => ReferenceEquals(s.Item2, owner)); }
-
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             Coroutine co = new Coroutine { m_routine = routine, m_owner = owner };
@@ -256,8 +254,6 @@ namespace UnityEngine
         internal static HashSet<string> s_nextButtons = new HashSet<string>(), s_buttons = new HashSet<string>();
         internal static Dictionary<string, float> s_axes = new Dictionary<string, float>();
 
-        public static Vector3 mousePosition { get { return new Vector3(Screen.width / 2f, Screen.height / 2f, 0); } }
-
         internal static void Reset() { s_nextKeys.Clear(); s_keys.Clear(); s_nextButtons.Clear(); s_buttons.Clear(); s_axes.Clear(); }
 
         internal static void BeginFrame()
@@ -270,10 +266,7 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) { return s_keys.Contains(key); }
         public static bool GetKey(KeyCode key) { return s_keys.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return false; }
         public static bool GetButtonDown(string button) { return s_buttons.Contains(button); }
-        public static bool GetButton(string button) { return s_buttons.Contains(button); }
-        public static bool GetMouseButtonDown(int button) { return s_keys.Contains(KeyCode.Mouse0 + button); }
 
         public static float GetAxis(string axis)
         {
@@ -285,7 +278,6 @@ namespace UnityEngine
     public static class Application
     {
         public static string loadedLevelName { get; internal set; }
-        public static bool isPlaying { get { return true; } }
         public static void LoadLevel(string name) { Engine.LoadLevel(name); }
         public static void Quit() { Engine.QuitRequested = true; }
     }

@@ -52,11 +52,6 @@ namespace UnityEngine
             else o.m_destroyed = true;
         }
 
-        public static void Destroy(Object o, float delay)
-        {
-            Engine.Schedule(delay, null, () => Destroy(o));
-        }
-
         public static Object Instantiate(Object original)
         {
             if (original is GameObject) return ((GameObject)original).Clone(null);
@@ -73,8 +68,6 @@ namespace UnityEngine
             return o;
         }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-
         public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
@@ -86,8 +79,6 @@ namespace UnityEngine
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
-
-        public static void DontDestroyOnLoad(Object o) { }
     }
 
     public sealed class GameObject : Object
@@ -121,8 +112,6 @@ namespace UnityEngine
             get { return !m_destroyed && !m_prefab && m_activeSelf && (m_transform.parent == null || m_transform.parent.gameObject.activeInHierarchy); }
         }
 
-        public bool CompareTag(string t) { return tag == t; }
-
         public void SetActive(bool value)
         {
             if (m_activeSelf == value) return;
@@ -155,7 +144,6 @@ namespace UnityEngine
         }
 
         public Component GetComponent(Type type) { return m_components.FirstOrDefault(c => !c.m_destroyed && type.IsInstanceOfType(c)); }
-        public Component GetComponent(string type) { return m_components.FirstOrDefault(c => !c.m_destroyed && c.GetType().Name == type); }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public T[] GetComponents<T>() { return m_components.Where(c => !c.m_destroyed && c is T).Cast<T>().ToArray(); }
 
@@ -205,8 +193,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static GameObject FindWithTag(string tag) { return s_all.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
 
         internal void DestroyObject()
         {
@@ -314,8 +300,6 @@ namespace UnityEngine
                 else if (wasLive && m_enabledCalled) { m_enabledCalled = false; Engine.Call(this, "OnDisable", null, false); }
             }
         }
-
-        public bool isActiveAndEnabled { get { return IsLive; } }
     }
 
     public class YieldInstruction { }
@@ -348,8 +332,6 @@ namespace UnityEngine
             return StartCoroutine((IEnumerator)m.Invoke(this, null));
         }
 
-        public void StopCoroutine(string method) { Engine.StopCoroutines(this); }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.m_done = true; }
         public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 
         public void Invoke(string method, float delay)
@@ -357,8 +339,5 @@ namespace UnityEngine
             Engine.Schedule(delay, this, () => Engine.Call(this, method, null, false));
         }
 
-        public void CancelInvoke() { Engine.CancelSchedules(this); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

@@ -50,7 +50,6 @@ namespace UnityEngine
         }
 
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 right { get { return rotation * Vector3.right; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
@@ -68,16 +67,12 @@ namespace UnityEngine
 
         public Transform FindChild(string path) { return Find(path); }
 
-        public bool IsChildOf(Transform p) { return this == p || (m_parent != null && m_parent.IsChildOf(p)); }
-
         public void LookAt(Transform target) { LookAt(target.position); }
 
         public void LookAt(Vector3 point)
         {
             if (point != position) rotation = Quaternion.LookRotation(point - position, Vector3.up);
         }
-
-        public void Translate(Vector3 v) { position += rotation * v; }
     }
 
     public class RectTransform : Transform
