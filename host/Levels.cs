@@ -18,6 +18,7 @@ public static class Levels
     private static readonly string[] Sounds = { "Office", "Typing", "Final1", "Final2", "FinalHit", "Gunshotsimple", "Gunclick", "ElevatorDing", "Browse", "Select", "Scrub" };
 
     public static string DatabasePath { get { return System.IO.Path.Combine(AppContext.BaseDirectory, "Dialogue.xml"); } }
+    private static DialogueDatabase s_database;
 
     public static void Register()
     {
@@ -117,7 +118,8 @@ public static class Levels
             background = Ui("BG", alert.transform, typeof(Image)).GetComponent<Image>()
         };
         DialogueSystemController manager = Obj("Dialogue Manager", null, Vector3.zero, typeof(DialogueSystemController)).GetComponent<DialogueSystemController>();
-        manager.initialDatabase = ChatMapperTools.Load(DatabasePath).ToDialogueDatabase();
+        // Read once, at the first level; the database is data that no level changes.
+        manager.initialDatabase = s_database ?? (s_database = ChatMapperTools.Load(DatabasePath).ToDialogueDatabase());
         manager.displaySettings.dialogueUI = ui;
 
         SoundManager("SoundManager", office, Sounds);

@@ -22,7 +22,7 @@ namespace PixelCrushers.DialogueSystem
 
         internal static Script Environment
         {
-            get { if (s_env == null) Initialize(null); return s_env; }
+            get { if (s_env == null) Initialize(); return s_env; }
         }
 
         static Lua()
@@ -35,12 +35,11 @@ namespace PixelCrushers.DialogueSystem
             finally { System.Console.SetOut(output); }
         }
 
-        /// <summary>A new environment with the database's actors and items (none for null).</summary>
-        internal static void Initialize(DialogueDatabase db)
+        /// <summary>A new, empty environment.</summary>
+        internal static void Initialize()
         {
             s_env = new Script(CoreModules.Preset_SoftSandbox);
             foreach (string t in new[] { "Actor", "Item", "Variable" }) s_env.Globals[t] = new Table(s_env);
-            AddDatabase(db);
         }
 
         /// <summary>Adds the actors and items the environment doesn't hold yet; the others keep their values.</summary>

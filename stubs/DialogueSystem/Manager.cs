@@ -61,7 +61,7 @@ namespace PixelCrushers.DialogueSystem
             {
                 s_controller = null; s_active = null; s_subscribedUI = null; s_barks.Clear();
                 MasterDatabase = null; LastConversationStarted = null;
-                Lua.Initialize(null); DialogueTime.Reset();
+                Lua.Initialize(); DialogueTime.Reset();
             };
         }
 
