@@ -8,7 +8,7 @@ using PixelCrushers.DialogueSystem;
 
 /// <summary>
 /// Starts the game at a level (Fire unless named) and plays it from commands typed one a line:
-/// wait SECONDS, key KEYCODE, button NAME, goto OBJECT [WHO], look OBJECT,
+/// wait SECONDS, key KEYCODE, button NAME, axis NAME VALUE, goto OBJECT [WHO], look OBJECT,
 /// send OBJECT METHOD [ARGUMENT], bark OBJECT CONVERSATION, screen, quit.
 /// Names with spaces go in double quotes.
 /// </summary>
@@ -68,6 +68,9 @@ public static class Program
                 Engine.PressButton(arg);
                 Engine.Step();
                 break;
+            case "axis":
+                Engine.SetAxis(arg, float.Parse(t[2], CultureInfo.InvariantCulture));
+                break;
             case "goto":
                 GoTo(arg, t.Count > 2 ? t[2] : "Player");
                 break;
@@ -101,7 +104,7 @@ public static class Program
     }
 
     /// <summary>
-    /// Moves WHO onto OBJECT, keeping WHO's height; before something solid it stops 50 short, facing
+    /// Moves WHO onto OBJECT, keeping WHO's height; before something solid it stops 70 short, facing
     /// it, so that it can be looked at and used.
     /// </summary>
     private static void GoTo(string objectName, string whoName)
@@ -115,7 +118,7 @@ public static class Program
         {
             Vector3 away = who.transform.position - goal;
             away.y = 0;
-            goal += (away.magnitude > 0.01f ? away.normalized : Vector3.back) * 50;
+            goal += (away.magnitude > 0.01f ? away.normalized : Vector3.back) * 70;
         }
         who.transform.position = goal;
         Engine.Step();

@@ -34,7 +34,7 @@ public class InventoryUI : MonoBehaviour
 				}
 			}
 		}
-		else if(Input.GetKeyDown(KeyCode.I) && !CanvasManager.instance.m_paused && !CleaningManager.instance.m_cleaning && !DialogueIsModal())
+		else if(Input.GetKeyDown(KeyCode.I) && !CanvasManager.instance.m_paused && !CanvasManager.instance.IsCinematicModeOn && !CleaningManager.instance.m_cleaning && !DialogueIsModal())
 		{
 			open();
 		}

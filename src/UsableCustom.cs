@@ -13,9 +13,12 @@ public class UsableCustom : Usable
 	// Names of the inventory items this usable accepts
 	public List<string> m_acceptedItems = new List<string>();
 
+	/// <summary>
+	/// A task of the day can be selected only once DayManager has given the day's tasks.
+	/// </summary>
 	public bool CanSelect()
 	{
-		return enabled && gameObject.activeInHierarchy;
+		return enabled && gameObject.activeInHierarchy && (!IsTask() || DayManager.instance == null || DayManager.instance.m_quests != null);
 	}
 
 	public bool IsInteractableWithCurrentItem()

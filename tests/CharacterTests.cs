@@ -125,6 +125,8 @@ public class CharacterTests
         Assert.NotNull(Find("Rovensky"));
         Assert.Null(Find("Trigger 1"));
         Assert.Equal(9, ClockManager.instance.m_currentTime);
+        Do("key I");
+        Assert.Equal(0, Alpha("Canvas/Inventory"));
         Do("send Canvas ExitCinematicMode 0");
         Use("Door Jerome/Door");
         Assert.Contains(Line("PC Subtitle"), new[] { "Locked. Nobody answers.", "I can hear something behind it.", "It won't move." });
@@ -144,8 +146,11 @@ public class CharacterTests
         Do("goto \"Trigger 3\"", "wait 2.5");
         Assert.Equal("Climax Conversation", DialogueManager.LastConversationStarted);
         Assert.Equal(new Vector3(0, 0, 250), Find("Player").transform.position);
+        Assert.EndsWith("_EndingIdle", Clip("Rovensky/Sprite"));
+        Assert.EndsWith("_EndingIdle", Clip("Mr. Ballantine/Sprite"));
         Do("key Mouse1", "key Mouse1", "wait 2");
         Assert.Equal("Rhea_Final_Ballantine", DialogueManager.LastConversationStarted);
+        Assert.EndsWith("_Idle", Clip("Rovensky/Sprite/Head/Sprite"));
         Do("key Mouse1");
         Assert.Equal("Stay where you are.", Line("NPC Subtitle"));
         Until(() => Clip("Mr. Ballantine/Sprite") == "Body_Stand_Right_Ending");

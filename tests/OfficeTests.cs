@@ -91,9 +91,28 @@ public class OfficeTests
     }
 
     [Fact]
+    public void AxesWalkAndLookUnlessAModalTalkLocksThem()
+    {
+        Start("Office");
+        Wait(3);
+        Transform player = Find("Player").transform;
+        Do("axis Vertical 1", "wait 1");
+        Assert.Equal(-50, player.position.z, 1);
+        Do("axis Vertical 0", "axis \"Mouse X\" 1", "wait 0.5", "axis \"Mouse X\" 0");
+        Assert.NotEqual(0, player.eulerAngles.y, 1);
+        Use("Mr. Ballantine");
+        Vector3 at = player.position;
+        Do("axis Vertical 1", "wait 1");
+        Assert.Equal(at, player.position);
+    }
+
+    [Fact]
     public void TasksComeFromTheDaysQuestItemAndAllDoneOpensTheElevator()
     {
         Start("Office", 2);
+        Use("Plant");
+        Assert.Equal(0, Alpha("Canvas/SelectorHUD"));
+        Assert.NotNull(Find("Plant"));
         Do("send DayManager UpdateQuests");
         Assert.Equal(new[] { "Water the plant", "Sort the mail" }, DayManager.instance.m_quests.Select(q => q.m_title));
         Assert.Equal("Tasks updated", Text("Canvas/Dialogue UI/Alert/Line"));
@@ -184,7 +203,7 @@ public class OfficeTests
     public void EscapeGoesToTheOpenInventoryOrCancelsCleaning()
     {
         Start("Office");
-        Do("key I");
+        Do("send DayManager UpdateQuests", "key I");
         Assert.Equal(1, Alpha("Canvas/Inventory"));
         Do("key Escape");
         Assert.Equal(0, Alpha("Canvas/Inventory"));
