@@ -121,6 +121,8 @@ public static class Levels
         // Read once, at the first level; the database is data that no level changes.
         manager.initialDatabase = s_database ?? (s_database = ChatMapperTools.Load(DatabasePath).ToDialogueDatabase());
         manager.displaySettings.dialogueUI = ui;
+        // The scene's setting: lines are skipped with a right-click, as CanvasManager.ActivateSkipDialog sets it.
+        manager.displaySettings.inputSettings.cancel.key = KeyCode.Mouse1;
 
         SoundManager("SoundManager", office, Sounds);
         Obj("CleaningManager", null, Vector3.zero, typeof(CleaningManager));

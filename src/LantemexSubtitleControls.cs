@@ -13,10 +13,6 @@ public class LantemexSubtitleControls : AbstractUISubtitleControls {
 	public ConversationIntervenant subtitleIntervenant;
 	public bool m_active;
 
-	public override bool HasText {
-		get { return line != null && !string.IsNullOrEmpty(line.text); }
-	}
-
 	public override void SetActive(bool value) {
 		m_active = value;
 		if (line != null) line.enabled = value;
@@ -29,9 +25,5 @@ public class LantemexSubtitleControls : AbstractUISubtitleControls {
 		}
 		LantemexDialogueTools.SetFormattedText(line, subtitle.formattedText, Color.white);
 		CanvasManager.instance.UpdateSubtitleLocation(this);
-	}
-
-	public override void ClearSubtitle() {
-		LantemexDialogueTools.SetPlainText(line, string.Empty, Color.white);
 	}
 }

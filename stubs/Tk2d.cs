@@ -9,12 +9,12 @@ using UnityEngine;
 
 public class tk2dSpriteCollection
 {
-    public enum NormalGenerationMode { None, NormalsOnly, NormalsAndTangents }
+    public enum NormalGenerationMode { None }
 }
 
 public class tk2dSpriteCollectionDefinition
 {
-    public enum ColliderType { UserDefined, ForceNone, BoxTrimmed, BoxCustom, Polygon }
+    public enum ColliderType { ForceNone }
 }
 
 public class tk2dSpriteAnimationFrame

@@ -52,7 +52,7 @@ namespace PixelCrushers.DialogueSystem.ChatMapper
 
         public DialogueDatabase ToDialogueDatabase()
         {
-            DialogueDatabase db = new DialogueDatabase { title = Title };
+            DialogueDatabase db = new DialogueDatabase();
             db.actors = Actors.Select(Convert<Actor>).ToList();
             db.items = Items.Select(Convert<Item>).ToList();
             foreach (ConversationAsset c in Conversations)
@@ -61,7 +61,6 @@ namespace PixelCrushers.DialogueSystem.ChatMapper
                 foreach (Entry e in c.Entries)
                 {
                     DialogueEntry entry = Convert<DialogueEntry>(e);
-                    entry.conversationID = c.ID;
                     entry.outgoingLinks = e.Links.Select(l => new Link(l.To)).ToList();
                     conversation.dialogueEntries.Add(entry);
                 }

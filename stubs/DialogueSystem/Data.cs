@@ -58,7 +58,6 @@ namespace PixelCrushers.DialogueSystem
 
     public class DialogueEntry : Asset
     {
-        public int conversationID;
         public List<Link> outgoingLinks = new List<Link>();
         public string Title { get { return LookupValue("Title"); } }
         public int ActorID { get { return LookupInt("Actor"); } }
@@ -85,7 +84,6 @@ namespace PixelCrushers.DialogueSystem
 
     public class DialogueDatabase
     {
-        public string title;
         public List<Actor> actors = new List<Actor>();
         public List<Item> items = new List<Item>();
         public List<Conversation> conversations = new List<Conversation>();

@@ -92,7 +92,6 @@ namespace PixelCrushers.DialogueSystem
     public static class PersistentDataManager
     {
         private static List<KeyValuePair<string[], DynValue>> s_record;
-        public static bool IsLevelUnloading { get; private set; }
 
         public static void Record()
         {
@@ -106,11 +105,11 @@ namespace PixelCrushers.DialogueSystem
                 }
         }
 
-        public static void LevelWillBeUnloaded() { IsLevelUnloading = true; }
+        // Nothing in this project reacts to a level being unloaded.
+        public static void LevelWillBeUnloaded() { }
 
         public static void Apply()
         {
-            IsLevelUnloading = false;
             if (s_record == null) return;
             foreach (var r in s_record)
             {

@@ -18,7 +18,7 @@ namespace PixelCrushers.DialogueSystem
 
     public class InputSettings
     {
-        public InputTrigger cancel = new InputTrigger(KeyCode.Mouse1);
+        public InputTrigger cancel = new InputTrigger(KeyCode.None);
     }
 
     public class DisplaySettings
@@ -93,7 +93,6 @@ namespace PixelCrushers.DialogueSystem
         }
 
         public static void StartConversation(string title) { StartConversation(title, null, null, -1); }
-        public static void StartConversation(string title, Transform actor) { StartConversation(title, actor, null, -1); }
         public static void StartConversation(string title, Transform actor, Transform conversant) { StartConversation(title, actor, conversant, -1); }
 
         public static void StartConversation(string title, Transform actor, Transform conversant, int initialDialogueEntryID)
@@ -142,7 +141,7 @@ namespace PixelCrushers.DialogueSystem
         {
             Actor actor = MasterDatabase.GetActor(actorID);
             Transform t = actorID == a.conversation.ActorID ? a.actor : actorID == a.conversation.ConversantID ? a.conversant : FindActor(actorID);
-            return new CharacterInfo { id = actorID, Name = actor == null ? "" : actor.Name, transform = t, characterType = MasterDatabase.GetCharacterType(actorID) };
+            return new CharacterInfo { Name = actor == null ? "" : actor.Name, transform = t, characterType = MasterDatabase.GetCharacterType(actorID) };
         }
 
         private static Subtitle MakeSubtitle(ActiveConversation a, DialogueEntry entry)
@@ -152,9 +151,7 @@ namespace PixelCrushers.DialogueSystem
             {
                 speakerInfo = Info(a, entry.ActorID),
                 listenerInfo = Info(a, listener),
-                formattedText = FormattedText.Parse(entry.DialogueText, MasterDatabase.emphasisSettings),
-                sequence = entry.Sequence,
-                dialogueEntry = entry
+                formattedText = FormattedText.Parse(entry.DialogueText, MasterDatabase.emphasisSettings)
             };
         }
 
@@ -302,7 +299,7 @@ namespace PixelCrushers.DialogueSystem
             DialogueSystemController host = DialogueManager.Instance;
             if (type == null || host == null) { Debug.LogWarning(DialogueDebug.Prefix + ": unknown sequencer command " + name); return; }
             SequencerCommands.SequencerCommand command = (SequencerCommands.SequencerCommand)host.gameObject.AddComponent(type);
-            command.Initialize(args, speaker, listener);
+            command.Initialize(args);
         }
     }
 
@@ -371,15 +368,8 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
     public abstract class SequencerCommand : MonoBehaviour
     {
         private string[] m_parameters = new string[0];
-        public Transform Speaker { get; private set; }
-        public Transform Listener { get; private set; }
 
-        internal void Initialize(string[] parameters, Transform speaker, Transform listener)
-        {
-            m_parameters = parameters;
-            Speaker = speaker;
-            Listener = listener;
-        }
+        internal void Initialize(string[] parameters) { m_parameters = parameters; }
 
         public string GetParameter(int i, string defaultValue = null)
         {

@@ -31,7 +31,6 @@ namespace PixelCrushers.DialogueSystem
 
     public class CharacterInfo
     {
-        public int id;
         public string Name;
         public Transform transform;
         public CharacterType characterType;
@@ -43,15 +42,12 @@ namespace PixelCrushers.DialogueSystem
         public CharacterInfo speakerInfo;
         public CharacterInfo listenerInfo;
         public FormattedText formattedText;
-        public string sequence;
-        public DialogueEntry dialogueEntry;
     }
 
     public class Response
     {
         public FormattedText formattedText;
         public DialogueEntry destinationEntry;
-        public bool enabled = true;
     }
 
     public class SelectedResponseEventArgs : EventArgs
@@ -81,9 +77,7 @@ namespace PixelCrushers.DialogueSystem
 
     public abstract class AbstractUISubtitleControls : AbstractUIControls
     {
-        public abstract bool HasText { get; }
         public abstract void SetSubtitle(Subtitle subtitle);
-        public abstract void ClearSubtitle();
         public virtual void ShowSubtitle(Subtitle subtitle) { SetSubtitle(subtitle); Show(); }
     }
 

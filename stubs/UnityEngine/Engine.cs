@@ -223,7 +223,6 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
         public static float timeScale = 1;
         public static int frameCount { get; private set; }
@@ -233,7 +232,6 @@ namespace UnityEngine
         internal static void Advance()
         {
             frameCount++;
-            unscaledDeltaTime = Engine.FrameTime;
             realtimeSinceStartup += Engine.FrameTime;
             deltaTime = Engine.FrameTime * timeScale;
             time += deltaTime;
@@ -265,7 +263,6 @@ namespace UnityEngine
         internal static void EndFrame() { s_keys.Clear(); s_buttons.Clear(); }
 
         public static bool GetKeyDown(KeyCode key) { return s_keys.Contains(key); }
-        public static bool GetKey(KeyCode key) { return s_keys.Contains(key); }
         public static bool GetButtonDown(string button) { return s_buttons.Contains(button); }
 
         public static float GetAxis(string axis)

@@ -1,6 +1,7 @@
 // Stand-in for the rest of the Unity engine that the scripts call: Debug, PlayerPrefs (kept in a
 // file in the current folder), RenderSettings, Canvas, CanvasGroup, Animator and Animation (they
-// record what plays), AudioSource (plays no sound, records it), assets, Gizmos (draw nothing).
+// record what plays), AudioSource (plays no sound, records it), assets, Gizmos (draw nothing);
+// also UnityEngine.Events (UnityEvent) and UnityEngine.UI (Text, Image, Button).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -49,7 +50,7 @@ namespace UnityEngine
         public static Color ambientLight = Color.gray;
     }
 
-    public enum FilterMode { Point, Bilinear, Trilinear }
+    public enum FilterMode { Point }
 
     public class Texture2D : Object { }
 

@@ -92,8 +92,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -154,18 +152,10 @@ namespace UnityEngine
             return HierarchyComponents().Where(c => !c.m_destroyed && c is T && (includeInactive || c.gameObject.activeInHierarchy)).Cast<T>().ToArray();
         }
 
-        public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
-
         public void SendMessage(string method, object value, SendMessageOptions options)
         {
             Deliver(m_components, method, value, options);
         }
-
-        public void BroadcastMessage(string method) { BroadcastMessage(method, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string method, object value) { BroadcastMessage(method, value, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string method, SendMessageOptions options) { BroadcastMessage(method, null, options); }
 
         public void BroadcastMessage(string method, object value, SendMessageOptions options)
         {
@@ -251,7 +241,6 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return m_gameObject; } }
         public Transform transform { get { return m_gameObject.transform; } }
-        public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
         public override string name { get { return m_gameObject.name; } set { m_gameObject.name = value; } }
 
         internal virtual bool IsEnabled { get { return true; } }
@@ -262,9 +251,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string method) { m_gameObject.SendMessage(method); }
-        public void SendMessage(string method, object value) { m_gameObject.SendMessage(method, value); }
-        public void SendMessage(string method, object value, SendMessageOptions options) { m_gameObject.SendMessage(method, value, options); }
         public void BroadcastMessage(string method, object value, SendMessageOptions options) { m_gameObject.BroadcastMessage(method, value, options); }
 
         internal void Deactivated()
