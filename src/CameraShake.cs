@@ -39,8 +39,8 @@ public class CameraShake : MonoBehaviour
     public void Shake()
     {
         // The camera returns to this position when the shake ends, so any movement during the
-        // shake is lost.
-        originShakingPosition = camera.transform.position;
+        // shake is lost. A shake started during another keeps the first one's rest position.
+        if (!shaking) originShakingPosition = camera.transform.position;
         shake_intensity = defaultShakeIntensity;
         shakeDecay = defaultShakeDecay;
         shaking = true;

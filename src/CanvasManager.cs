@@ -383,7 +383,7 @@ public class CanvasManager : MonoBehaviour {
     public void ExitCinematicMode(string a_delay)
     {
         // The delay arrives as text and is parsed; a non-numeric string throws.
-        Invoke("ExitCinematicMode", float.Parse(a_delay));
+        Invoke("ExitCinematicMode", float.Parse(a_delay, System.Globalization.CultureInfo.InvariantCulture));
     }
 
     public void DeactivateSkipDialog()

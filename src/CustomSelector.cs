@@ -204,6 +204,7 @@ public class CustomSelector : MonoBehaviour
 			RaycastHit hit;
 			
 			if (Physics.Raycast (cameraTransform.position, cameraTransform.forward, out hit, maxSelectionDistance, layerMask)) {
+				distance = ( distanceFrom == DistanceFrom.Camera ) ? hit.distance : Vector3.Distance( gameObject.transform.position, hit.collider.transform.position );
 				// NPCs are only selected at minSelectionDistance or farther; other usables have no
 				// minimum.
 				if (hit.collider.gameObject.GetComponent <NPCUsable> ()== null || hit.distance >= minSelectionDistance) {

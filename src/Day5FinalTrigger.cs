@@ -7,6 +7,8 @@ public class Day5FinalTrigger : MonoBehaviour
 
 	private void OnTriggerEnter(Collider a_collision)
 	{
+		if(once) return;
+		once = true;
 		// Ballantine's door opens. The three office doors are shut, locked and given the
 		// Door_Final conversation.
 		GameObject.Find("Door Ballantine").GetComponent<DoorController>().ForceOpen();

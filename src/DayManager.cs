@@ -181,7 +181,8 @@ public class DayManager : MonoBehaviour
 	/// </summary>
 	private void proceedToNextDay()
 	{
-		// Saves before the reload, so the reloaded scene reads the next day.
+		// Saves before the reload, so the reloaded scene reads the next day. Only the first Submit counts.
+		m_readyToNextDay = false;
 		SaveData();
 		StartCoroutine(cr_proceedToNextDay());
 	}

@@ -14,6 +14,7 @@ public class EngineTests
         Object.FindObjectOfType<CameraShake>().Shake();
         Wait(0.05f);
         Assert.NotEqual(origin, camera.position);
+        Object.FindObjectOfType<CameraShake>().Shake();
         Wait(3);
         Assert.Equal(origin, camera.position);
     }

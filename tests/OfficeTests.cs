@@ -65,6 +65,10 @@ public class OfficeTests
         Do("goto Eva", "look Eva");
         Assert.Equal("Eva", Text("Canvas/SelectorHUD/Name"));
         Assert.Equal(CursorType.STATE_OK, Object.FindObjectOfType<CursorHandler>().State);
+        Find("Player").transform.position = Find("Eva").transform.position + new Vector3(250, 0, 0);
+        Do("look Eva", "button Submit");
+        Assert.Equal("Eva", Text("Canvas/SelectorHUD/Name"));
+        Assert.False(DialogueManager.IsConversationActive);
     }
 
     [Fact]
@@ -156,6 +160,7 @@ public class OfficeTests
         Do("button Submit");
         Assert.Equal(2, PlayerPrefs.GetInt("Day"));
         Assert.Equal(40, PlayerPrefs.GetInt("Total"));
+        Do("wait 0.5", "button Submit");
         Assert.Equal(2, PlayerPrefs.GetInt("Eva_Progress"));
         Assert.Equal(1, PlayerPrefs.GetInt("Rovensky_Progress"));
         Wait(2.1f);

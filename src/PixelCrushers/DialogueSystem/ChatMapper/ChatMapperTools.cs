@@ -18,8 +18,9 @@ namespace PixelCrushers.DialogueSystem.ChatMapper {
 
 		public static ChatMapperProject Load(string filename) {
 			XmlSerializer serializer = new XmlSerializer(typeof(ChatMapperProject));
-			StreamReader reader = new StreamReader(filename);
-			return serializer.Deserialize(reader) as ChatMapperProject;
+			using (StreamReader reader = new StreamReader(filename)) {
+				return serializer.Deserialize(reader) as ChatMapperProject;
+			}
 		}
 
 		public static void Save(ChatMapperProject chatMapperProject, string filename) {
