@@ -10,8 +10,8 @@ public class BallantineAnimsHandler : MonoBehaviour {
     void Start()
     {
         m_animator = GetComponent<tk2dSpriteAnimator>();
-        m_animator.AnimationEventTriggered += new System.Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip, int>(AnimationEventHandler);
-        m_animator.AnimationCompleted += new System.Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip>(AnimationCompletedHandler);
+        m_animator.AnimationEventTriggered += AnimationEventHandler;
+        m_animator.AnimationCompleted += AnimationCompletedHandler;
     }
 
     private void AnimationEventHandler(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip, int frameNum)

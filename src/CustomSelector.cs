@@ -246,8 +246,7 @@ public class CustomSelector : MonoBehaviour
 		// non-modal conversations still show it.
 		if(!DialogueManager.IsConversationActive || !DialogSystemTools.IsCurrentConversationWithPlayer() 
 			|| (DialogueManager.IsConversationActive && !DialogSystemTools.IsCurrentConversationModal() )) {
-			UsableCustom t_Usable = (UsableCustom)a_usable;
-			CanvasManager.instance.ShowSelectorHUD(t_Usable);
+			CanvasManager.instance.ShowSelectorHUD(a_usable);
 			m_cursor.State = CursorType.STATE_OK;
 		}
 	}
@@ -272,9 +271,8 @@ public class CustomSelector : MonoBehaviour
 	}
 			
 	private void unselectUsable(UsableCustom a_usable) {
-			UsableCustom t_Usable = (UsableCustom)a_usable;
 			m_cursor.State = CursorType.STATE_DEFAULT;
-			t_Usable.StopSelectedFeedback();
+			a_usable.StopSelectedFeedback();
 			CanvasManager.instance.HideSelectorHUD();
 		}
 
@@ -286,7 +284,7 @@ public class CustomSelector : MonoBehaviour
 		
 		if( raycastAll )
 		{
-			// Detect all objetcts
+			// Detect all objects
 			foreach( RaycastHit hit in lastHits )
 			{
 				// Gizmos check for Usable, not UsableCustom, so the colour may differ from what

@@ -12,9 +12,9 @@ public static class LantemexDialogueTools {
 			// This is an exact type match, so MonoBehaviour subclasses fall through and nothing
 			// happens.
 			if (control.GetType() == typeof(MonoBehaviour)
-				&& ((MonoBehaviour)(object)control).gameObject != null) {
+				&& ((MonoBehaviour)control).gameObject != null) {
 				// It's a GameObject
-				GameObject go = ((MonoBehaviour)(object)control).gameObject;
+				GameObject go = ((MonoBehaviour)control).gameObject;
 				if (value && !go.activeSelf) {
 					go.SetActive(true);
 				} else if (!value && go.activeSelf) {
@@ -22,7 +22,7 @@ public static class LantemexDialogueTools {
 				}
 			} else if (control.GetType() == typeof(CanvasGroup)) {
 				// It's a CanvasGroup:
-				((CanvasGroup)(object)control).alpha = value ? 1f : 0f;
+				((CanvasGroup)control).alpha = value ? 1f : 0f;
 			}
 		}
 	}

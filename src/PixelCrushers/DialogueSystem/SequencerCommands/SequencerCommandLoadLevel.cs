@@ -13,9 +13,9 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands {
 		public void Start() {
 			string levelName = GetParameter(0);
 			if (string.IsNullOrEmpty(levelName)) {
-				if (DialogueDebug.LogWarnings) Debug.LogWarning(string.Format("{0}: Sequencer: LoadLevel() level name is an empty string", new System.Object[] { DialogueDebug.Prefix }));
+				if (DialogueDebug.LogWarnings) Debug.LogWarning(string.Format("{0}: Sequencer: LoadLevel() level name is an empty string", DialogueDebug.Prefix));
 			} else {
-				if (DialogueDebug.LogInfo) Debug.Log(string.Format("{0}: Sequencer: LoadLevel({1})", new System.Object[] { DialogueDebug.Prefix, levelName }));
+				if (DialogueDebug.LogInfo) Debug.Log(string.Format("{0}: Sequencer: LoadLevel({1})", DialogueDebug.Prefix, levelName));
 				var levelManager = Object.FindObjectOfType(typeof(LevelManager)) as LevelManager;
 				if (levelManager != null) {
 					levelManager.LoadLevel(levelName);
