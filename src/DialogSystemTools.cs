@@ -76,7 +76,7 @@ public static class DialogSystemTools{
 	/// <param name="a_Conversation">A conversation.</param>
 	public static bool ExistsConversation(string a_Conversation)
 	{
-		return !(DialogueManager.MasterDatabase.GetConversation(a_Conversation) == null);
+		return DialogueManager.MasterDatabase.GetConversation(a_Conversation) != null;
 	}
 	
 	/// <summary>
@@ -91,14 +91,14 @@ public static class DialogSystemTools{
 		if (l_Conversation != null) {
 			List<DialogueEntry> l_DialogEntries = l_Conversation.dialogueEntries;
 			
-			int l_Count = 0;
+			int l_Index = 0;
 			// Picks random entries until one is titled "Random"; if no entry has that title this
 			// never ends, and an empty entry list throws.
 			do {
-				l_Count = UnityEngine.Random.Range(0, l_DialogEntries.Count);
-			} while (l_DialogEntries[l_Count].Title != "Random");
+				l_Index = UnityEngine.Random.Range(0, l_DialogEntries.Count);
+			} while (l_DialogEntries[l_Index].Title != "Random");
 
-			_result = l_DialogEntries[l_Count].id;
+			_result = l_DialogEntries[l_Index].id;
 		}
 		return _result;
 	}
